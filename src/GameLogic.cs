@@ -484,7 +484,7 @@ public class GameLogic : MonoBehaviour
 					}
 				} else {
 					Rect moveRect = new Rect (windowStartX + i % 4 * Screen.width / 18 + pad, windowStartY + Screen.width / 18 * Mathf.FloorToInt (i / 4), Screen.width / 18, Screen.width / 18);
-					if (moveRect.Contains (Event.current.mousePosition)) {
+					if (moveRect.Contains (Event.current.mousePosition) && played == false && total < 12) {
 						moveArr [total] = tempDragIndex;
 						total++;
 					}
@@ -629,7 +629,7 @@ public class GameLogic : MonoBehaviour
 			if (moveArr [i] != -1) {
 				Texture2D appIcon = textures [moveArr [i]];
 			
-				if (GUI.Button (new Rect (windowStartX + i % 4 * Screen.width / 18 + pad, windowStartY + Screen.width / 18 * Mathf.FloorToInt (i / 4), Screen.width / 18, Screen.width / 18), appIcon)) {
+				if (GUI.Button (new Rect (windowStartX + i % 4 * Screen.width / 18 + pad, windowStartY + Screen.width / 18 * Mathf.FloorToInt (i / 4), Screen.width / 18, Screen.width / 18), appIcon) && played == false) {
 					moveArr [i] = -1;
 					total = total - 1;
 					sortArr ();

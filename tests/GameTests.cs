@@ -89,6 +89,10 @@ public class LevelTests {
 		string full = Start.Run (new[] { "1" }.Concat (Enumerable.Repeat ("click:moveIcon", 12)).Append ("show").ToArray ());
 		Assert.Equal (12, Regex.Matches (full, @"Button \S+,\S+,71,71 moveIcon").Count);
 		Assert.DoesNotContain ("91,91 moveIcon", full);
+
+		// A thirteenth command dragged from the palette's place is not taken.
+		string[] lights = Enumerable.Repeat ("click:lightIcon", 12).ToArray ();
+		Assert.Contains ("Boy_anim (0.00, 2.10, 0.00)", Start.Run (new[] { "1" }.Concat (lights).Concat (new[] { "drag:321,659:1119,267", "click:playIcon", "wait:6", "show" }).ToArray ()));
 	}
 
 	[Fact]
@@ -170,6 +174,11 @@ public class LoopsAndProceduresTests {
 		string none = Start.Run ("17", "click:moveIcon", "click:1", "click:2", "click:3", "click:4", "show", "click:playIcon", "wait:2", "show");
 		Assert.Contains ("Button 1010,500,91,91 0", none);
 		Assert.Contains ("Boy_anim (0.00, 2.10, 0.00)", none.Split ("\nskybox ") [1]);
+
+		// Once played, the program is not changed by a drop or by a click in the grid.
+		string played = Start.Run ("17", "click:moveIcon", "click:lightIcon", "click:playIcon", "drag:321,659:1119,267", "click:moveIcon", "wait:6", "show");
+		Assert.Contains ("Boy_anim (2.10, 2.10, 0.00)", played);
+		Assert.Contains ("Button 942,232,71,71 moveIcon", played);
 	}
 
 	[Fact]
