@@ -560,6 +560,7 @@ public class GameLogic : MonoBehaviour
 						if (finalArr [i] == 5) {
 							finalArr.RemoveAt (i);
 							finalArr.InsertRange (i, procArr);
+							i += procArr.Count - 1;
 						}
 					}
 					moveArr = finalArr.ToArray ();
