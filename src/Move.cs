@@ -89,13 +89,13 @@ public class Move : MonoBehaviour {
 						StartCoroutine(WaitFor());
 					break;
 			case 1:	switch(prevDir){
-					case 0: dir = 1;
+					case 0: dir = 2;
 							break;
-					case 1:	dir = 3;
+					case 1:	dir = 0;
 							break;
-					case 2: dir = 0;
+					case 2: dir = 3;
 							break;
-					case 3:	dir = 2;
+					case 3:	dir = 1;
 							break;
 					}
 					prevDir = dir;
@@ -113,17 +113,19 @@ public class Move : MonoBehaviour {
 							break;
 					}
 					prevDir = dir;
-					dir = 2;
 					moveArr[0] = -1; sortArr();
 					step = moveArr[0];
 					break;		
-			// Target is the last collider entered. If nothing has been entered yet, it is null.
-			case 3:		Target.renderer.material = lightMtl;
+			// Target is the last collider entered. If nothing has been entered yet, it is null and
+			// nothing is lit; a cube that is lit already is not counted again.
+			case 3:		if(Target != null && Target.renderer.material.name != "Light (Instance)"){
+						Target.renderer.material = lightMtl;
 						for(int j = 0; j < TotalLights; j++){
 							if(Target.gameObject == lightCubes[j]){
 								Lighten++;
 								break;
 							}
+						}
 						}
 						moveArr[0] = -1;  sortArr();
 						step = moveArr[0];				
