@@ -136,7 +136,7 @@ public class Move1 : MonoBehaviour {
 				step = moveArr[0];
 					// With nothing ahead, the turn is followed at once by a step-0 pass, which
 					// applies the new facing.
-					if(jumpTarget == null || jumpTarget == string.Empty){
+					if(jumpTarget == string.Empty){
 						step = 0;
 					}
 					if(jumpTarget != string.Empty){
@@ -164,7 +164,7 @@ public class Move1 : MonoBehaviour {
 					moveArr[0] = -1; 
 					sortArr();
 					step = moveArr[0];
-					if(jumpTarget == null || jumpTarget == string.Empty){
+					if(jumpTarget == string.Empty){
 						step = 0;
 					}
 					if(jumpTarget != string.Empty){
@@ -174,12 +174,14 @@ public class Move1 : MonoBehaviour {
 						}
 					}
 					break;		
-			case 3:		Target.renderer.material = lightMtl;
+			case 3:		if(Target != null && Target.renderer.material.name != "Light (Instance)"){
+						Target.renderer.material = lightMtl;
 						for(int j = 0; j < TotalLights; j++){
 							if(Target.gameObject == lightCubes[j]){
 								Lighten++;
 								break;
 							}
+						}
 						}
 						moveArr[0] = -1;  sortArr();
 						step = moveArr[0];				
