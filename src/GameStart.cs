@@ -49,68 +49,68 @@ public class GameStart : MonoBehaviour {
 		mySkin.button.fontSize = Screen.width / 20;
 		mySkin.box.fontSize = Screen.width / 20;
 		mySkin.label.fontSize = Screen.width / 30;
-		if(GUI.Button(new Rect((int)(Screen.width*9/10), (int)(Screen.height-Screen.width/10),Screen.width/12, Screen.width/12), helpIcon)){
+		if(GUI.Button(new Rect(Screen.width*9/10, Screen.height-Screen.width/10,Screen.width/12, Screen.width/12), helpIcon)){
 			
 			// Scene 33 is the help screen. Scene indices are 1-8 Sequence, 9-16 Conditions, 17-24
 			// Loops and 25-32 Procedures.
 			Application.LoadLevel (33);
 			
 		}
-		if(GUI.Button(new Rect((int)(Screen.width*9/10), (int)(Screen.height/10),Screen.width/14,Screen.width/14), exitIcon)){
+		if(GUI.Button(new Rect(Screen.width*9/10, Screen.height/10,Screen.width/14,Screen.width/14), exitIcon)){
 			
 			Application.Quit();
 			
 		}
-		GUI.Label( new Rect(Screen.width/20, (int)(Screen.height/6),(int)(Screen.width/5),Screen.width/15),"Select Module");
-		if(GUI.Button(new Rect(Screen.width/20, (int)(Screen.height*2/7),(int)(Screen.width/5),Screen.width/15),"Sequence")){
+		GUI.Label( new Rect(Screen.width/20, Screen.height/6,Screen.width/5,Screen.width/15),"Select Module");
+		if(GUI.Button(new Rect(Screen.width/20, Screen.height*2/7,Screen.width/5,Screen.width/15),"Sequence")){
 			i = 1;	
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("walk2");
 		}
-		if(GUI.Button(new Rect(Screen.width/20, (int)(Screen.height*3/7),(int)(Screen.width/5),Screen.width/15),"Conditions")){
+		if(GUI.Button(new Rect(Screen.width/20, Screen.height*3/7,Screen.width/5,Screen.width/15),"Conditions")){
 			i = 2;	
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("step1");
 		}
-		if(GUI.Button(new Rect(Screen.width/20, (int)(Screen.height*4/7),(int)(Screen.width/5),Screen.width/15),"Loops")){
+		if(GUI.Button(new Rect(Screen.width/20, Screen.height*4/7,Screen.width/5,Screen.width/15),"Loops")){
 			i = 3;
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("step4");
 		}
-		if(GUI.Button(new Rect(Screen.width/20, (int)(Screen.height*5/7),(int)(Screen.width/5),Screen.width/15),"Procedures")){
+		if(GUI.Button(new Rect(Screen.width/20, Screen.height*5/7,Screen.width/5,Screen.width/15),"Procedures")){
 			i = 4;
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("step2");
 		}
 		// i starts at 0, so no level panel shows until a module button is pressed. The chosen
 		// panel then stays until another module is picked.
 		switch(i){
-		case 1: GUI.Box(new Rect((int)(Screen.width*2/3), (int)(Screen.height/3),Screen.width/4,Screen.width/5),"Sequence");
+		case 1: GUI.Box(new Rect(Screen.width*2/3, Screen.height/3,Screen.width/4,Screen.width/5),"Sequence");
 				for(int j = 0;j<8; j++){
 					// Eight level buttons in a 4 x 2 grid: j % 4 gives the column and j / 4 the
 					// row. Level j in this module loads scene j + 1.
-					if( GUI.Button(new Rect((int)(Screen.width*2/3+((j%4)*Screen.width/18))+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
-						Application.LoadLevel ((j+1));
+					if( GUI.Button(new Rect(Screen.width*2/3+((j%4)*Screen.width/18)+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
+						Application.LoadLevel (j+1);
 					}
 				}
 				break;
-		case 2: GUI.Box(new Rect((int)(Screen.width*2/3), (int)(Screen.height/3),Screen.width/4,Screen.width/5),"Conditions");
+		case 2: GUI.Box(new Rect(Screen.width*2/3, Screen.height/3,Screen.width/4,Screen.width/5),"Conditions");
 				for(int j = 0;j<8; j++){
-					if( GUI.Button(new Rect((int)(Screen.width*2/3+((j%4)*Screen.width/18))+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
+					if( GUI.Button(new Rect(Screen.width*2/3+((j%4)*Screen.width/18)+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
 						// The offset 9 puts Conditions levels at scenes 9-16.
-						Application.LoadLevel ((j+9));
+						Application.LoadLevel (j+9);
 					}
 				}
 				break;
-		case 3: GUI.Box(new Rect((int)(Screen.width*2/3), (int)(Screen.height/3),Screen.width/4,Screen.width/5),"Loops");
+		case 3: GUI.Box(new Rect(Screen.width*2/3, Screen.height/3,Screen.width/4,Screen.width/5),"Loops");
 				for(int j = 0;j<8; j++){
-					if( GUI.Button(new Rect((int)(Screen.width*2/3+((j%4)*Screen.width/18))+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
+					if( GUI.Button(new Rect(Screen.width*2/3+((j%4)*Screen.width/18)+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
 						// The offset 17 puts Loops levels at scenes 17-24.
-						Application.LoadLevel ((j+17));
+						Application.LoadLevel (j+17);
 					}
 				}
 				break;
-		case 4: GUI.Box(new Rect((int)(Screen.width*2/3), (int)(Screen.height/3),Screen.width/4,Screen.width/5),"Procedures");
+		case 4: GUI.Box(new Rect(Screen.width*2/3, Screen.height/3,Screen.width/4,Screen.width/5),"Procedures");
 				for(int j = 0;j<8; j++){
-					if( GUI.Button(new Rect((int)(Screen.width*2/3+((j%4)*Screen.width/18))+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
+					if( GUI.Button(new Rect(Screen.width*2/3+((j%4)*Screen.width/18)+Screen.width/100,Screen.height*0.45f+(Screen.width/18)*Mathf.FloorToInt(j/4),Screen.width/18,Screen.width/18)," "+(j+1))){
 						// The offset 25 puts Procedures levels at scenes 25-32.
-						Application.LoadLevel ((j+25));
+						Application.LoadLevel (j+25);
 					}
 				}
 				break;
