@@ -616,17 +616,17 @@ public class GameLogic : MonoBehaviour
 			}
 		}
 
-		int y = 0;
+		int shown = 0;
 
 		// Only the first 12 entries are drawn, even when loops or procedures have expanded
 		// moveArr.
 		if (moveArr.Length > 12) {
-			y = 12;
+			shown = 12;
 		} else {
-			y = moveArr.Length;
+			shown = moveArr.Length;
 		}
 
-		for (int i = 0; i < y; i++) {
+		for (int i = 0; i < shown; i++) {
 			if (moveArr [i] != -1) {
 				Texture2D appIcon = textures [moveArr [i]];
 			

@@ -18,9 +18,9 @@ public class GameStart : MonoBehaviour {
 			
 			Vector3 pos = new Vector3(x,y,0)+t;
 			
-			GameObject ring =  (GameObject)Instantiate(cube, pos, Quaternion.identity);
+			GameObject ringCube =  (GameObject)Instantiate(cube, pos, Quaternion.identity);
 			// Parenting the cubes keeps the ring moving with this object.
-			ring.transform.parent = this.transform;
+			ringCube.transform.parent = this.transform;
 		}
 		
 	}
@@ -41,7 +41,7 @@ public class GameStart : MonoBehaviour {
 	}
 	public GUISkin mySkin;
 	public Texture2D exitIcon, helpIcon;
-	int i;
+	int module;
 	void OnGUI (){
 		GUI.skin = mySkin;
 		// Font sizes follow screen width and are reapplied every GUI pass. For example, at 1280
@@ -63,24 +63,24 @@ public class GameStart : MonoBehaviour {
 		}
 		GUI.Label( new Rect(Screen.width/20, Screen.height/6,Screen.width/5,Screen.width/15),"Select Module");
 		if(GUI.Button(new Rect(Screen.width/20, Screen.height*2/7,Screen.width/5,Screen.width/15),"Sequence")){
-			i = 1;	
+			module = 1;	
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("walk2");
 		}
 		if(GUI.Button(new Rect(Screen.width/20, Screen.height*3/7,Screen.width/5,Screen.width/15),"Conditions")){
-			i = 2;	
+			module = 2;	
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("step1");
 		}
 		if(GUI.Button(new Rect(Screen.width/20, Screen.height*4/7,Screen.width/5,Screen.width/15),"Loops")){
-			i = 3;
+			module = 3;
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("step4");
 		}
 		if(GUI.Button(new Rect(Screen.width/20, Screen.height*5/7,Screen.width/5,Screen.width/15),"Procedures")){
-			i = 4;
+			module = 4;
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<Animation>().Play ("step2");
 		}
-		// i starts at 0, so no level panel shows until a module button is pressed. The chosen
+		// module starts at 0, so no level panel shows until a module button is pressed. The chosen
 		// panel then stays until another module is picked.
-		switch(i){
+		switch(module){
 		case 1: GUI.Box(new Rect(Screen.width*2/3, Screen.height/3,Screen.width/4,Screen.width/5),"Sequence");
 				for(int j = 0;j<8; j++){
 					// Eight level buttons in a 4 x 2 grid: j % 4 gives the column and j / 4 the
